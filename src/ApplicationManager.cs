@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class ApplicationManager : Singleton<ApplicationManager>
+public class ApplicationManager : SingletonComponent<ApplicationManager>
 {
 	public enum STATE {
 		FORTUNETELLING,
@@ -38,6 +38,8 @@ public class ApplicationManager : Singleton<ApplicationManager>
 		
 		//FacebookのDATAもここでセットする
 		App.GameControl.SetFaceBookData();
+
+		m_StateManager.Change( STATE.MENU );
 	}
 
 	void OnApplicationQuit() {

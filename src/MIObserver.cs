@@ -1,6 +1,17 @@
 using UnityEngine;
 
 
+public interface MIObservable<T>
+{
+	void Subscribe(MIObserver<T> o);
+}
+
+public interface MIObserver<T>
+{
+	void OnNext(T t);
+	void OnCompleted();
+}
+
 public class ObservableComponent<T> : MonoBehaviour, MIObservable<T>
 {
 	protected MIObserver<T> observer;

@@ -23,4 +23,12 @@ public class SingletonComponent<T> : MonoBehaviour where T : Component {
 			}
 		}
 	}
+
+	void Awake()
+	{
+		this.Init();
+	}
+
+	protected virtual void Init()
+	{}
 }

@@ -61,7 +61,7 @@ public class SpitGun : Gun
 	public void SetRequiredCount(int count)
 	{
 		requiredDangoCount = count;
-		if (CurrentSpit != null) {
+		if (currentBullet != null) {
 			CurrentSpit.SetRequiredCount(count);
 		}
 	}

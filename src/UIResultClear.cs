@@ -90,7 +90,7 @@ public class UIResultClear : UIRetryMenuBase
         if(line_button != null)
            NGUITools.SetActive(line_button.gameObject, Native.checkInstallPackage("jp.naver.line.android")); //LINEを開くかチェック
 	
-		if(Native.GetMarketType() == (int)Const_Market.GOOGLE)
+		if(Native.GetMarketType() == (int)GameControllerBase.MARKET.GOOGLE_PLAY)
 		{
 			Transform sns_button = this.transform.FindChild("Panel Background/Button SNS");
 			if(sns_button != null)

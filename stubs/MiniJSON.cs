@@ -1,0 +1,34 @@
+// Stand-in for the MiniJSON parser: Deserialize hands on to System.Text.Json and answers objects as
+// Dictionary<string, object>, arrays as List<object>, numbers as long or double.
+using System.Collections.Generic;
+using System.Linq;
+using System.Text.Json;
+
+namespace MiniJSON
+{
+	public static class Json
+	{
+		public static object Deserialize(string json)
+		{
+			try {
+				using (var document = JsonDocument.Parse(json)) return Convert(document.RootElement);
+			}
+			catch (JsonException) {
+				return null;
+			}
+		}
+
+		static object Convert(JsonElement e)
+		{
+			switch (e.ValueKind) {
+			case JsonValueKind.Object: return e.EnumerateObject().ToDictionary(p => p.Name, p => Convert(p.Value));
+			case JsonValueKind.Array: return e.EnumerateArray().Select(Convert).ToList();
+			case JsonValueKind.String: return e.GetString();
+			case JsonValueKind.Number: return e.TryGetInt64(out var l) ? (object)l : e.GetDouble();
+			case JsonValueKind.True: return true;
+			case JsonValueKind.False: return false;
+			default: return null;
+			}
+		}
+	}
+}
