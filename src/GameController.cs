@@ -64,6 +64,7 @@ public class GameController : GameControllerBase
 	protected override void OnRequestRetryFadeStart()
 	{
 		// ゲーム部分の処理
+		Time.timeScale = 1.0f;
 		manager.Release();
 	}
 	
@@ -85,8 +86,7 @@ public class GameController : GameControllerBase
 	{
 		// ゲーム部分の処理
 		Time.timeScale = 1.0f;
-		// Time is restored to normal speed before returning to the title. The retry path does not
-		// touch it.
+		// Time is restored to normal speed before returning to the title.
 		manager.Release();
 	}
 

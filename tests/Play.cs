@@ -25,7 +25,23 @@ public class Play : IDisposable
 
 	public void Do(params string[] commands) { foreach (var c in commands) Host.Run(c); }
 
+	public void StartRound() { Do("click UI Root (2D) Portrait/Menu/Button Start", "wait 4"); }
+
 	public GameObject Find(string path) { return GameObject.Find(path); }
 	public T Get<T>(string path) { return Find(path).GetComponent<T>(); }
 	public bool Printed(string text) { return Engine.Log.Any(line => line.Contains(text)); }
+
+	/// <summary>A spit from the round's prefab, with dango of these kinds stuck through its tip.</summary>
+	public static Spit Spit(int required, params Dango.Kind[] kinds)
+	{
+		var spit = ((GameObject)UnityEngine.Object.Instantiate(Resources.Load("Prefabs/Spit"))).GetComponent<Spit>();
+		spit.SetRequiredCount(required);
+		spit.SetStickable(true);
+		foreach (var kind in kinds) {
+			var dango = ((GameObject)UnityEngine.Object.Instantiate(Resources.Load("Prefabs/Dango"))).GetComponent<Dango>();
+			dango.Initialize(kind);
+			spit.GetComponentInChildren<Tip>().SendMessage("OnTriggerExit", dango.collider);
+		}
+		return spit;
+	}
 }
