@@ -80,17 +80,17 @@ public class Host
 		return go;
 	}
 
-	/// <summary>type PATH TEXT: the path is the longest prefix that names an active input.</summary>
+	/// <summary>type PATH TEXT: the path is the longest prefix that names an active input; the text may be empty.</summary>
 	static void Type(string[] words)
 	{
-		for (int n = words.Length - 1; n >= 2; n--) {
+		for (int n = words.Length; n >= 2; n--) {
 			var go = GameObject.Find(string.Join(" ", words.Skip(1).Take(n - 1)));
 			if (go != null && go.GetComponent<UIInput>() != null) {
 				go.GetComponent<UIInput>().label.text = string.Join(" ", words.Skip(n));
 				return;
 			}
 		}
-		if (words.Length == 2 && GameObject.Find(words[1]) != null) GameObject.Find(words[1]).GetComponent<UIInput>().label.text = "";
+		throw new ArgumentException("No active input in " + string.Join(" ", words.Skip(1)));
 	}
 
 	/// <summary>set PATH COMPONENT FIELD VALUE: the path may have spaces; the last three words are the rest.</summary>

@@ -46,7 +46,7 @@ public class ThrowSimulator : MonoBehaviour {
 			this.stageParam.SetIndex(this.index);
 			
 			this.gunController.ResetGuns();
-				
+			this.UpdatePointers();
 				
 			this.buff_index = this.index;
 		}

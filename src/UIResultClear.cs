@@ -151,7 +151,7 @@ public class UIResultClear : UIRetryMenuBase
 
         if (! string.IsNullOrEmpty(SaveData.SystemSaveData.UserName))
         {
-            App.GameControl.SendMessage("OnRequestCreateRankingData");
+            App.GameControl.SendMessage("OnRequestCreateRankingSendData");
 
             if (SaveData.SystemSaveData.CurrentRankingPoint != RankingController.ERROR_SCORE) {
                 App.Ranking.sendData();

@@ -22,9 +22,9 @@ namespace GameApi
 
 		static readonly string[][] ads = {
 			new[] { "Moon Calendar", "icons/moon.png" },
+			new[] { "Old Web Page", "icons/page.html" },
 			new[] { "Rice Cake Timer", "icons/timer.png" },
 			new[] { "Rabbit Run", "icons/rabbit.png" },
-			new[] { "Old Web Page", "icons/page.html" },
 		};
 
 		public static GameApiServer Start()
