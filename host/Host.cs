@@ -22,7 +22,14 @@ public class Host
 		var host = new Host(server);
 		host.Load("game");
 		string line;
-		while ((line = Console.ReadLine()) != null && host.Run(line)) {}
+		while ((line = Console.ReadLine()) != null) {
+			try {
+				if (!host.Run(line)) break;
+			}
+			catch (Exception e) when (e is ArgumentException || e is FormatException || e is IndexOutOfRangeException || e is InvalidOperationException) {
+				Console.WriteLine(e.Message);
+			}
+		}
 		Engine.Broadcast("OnApplicationQuit");
 		server.Stop();
 	}

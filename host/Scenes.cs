@@ -24,6 +24,9 @@ public class Scenes
 
 	T Add<T>(string path, float x = 0, float y = 0) where T : Component { return Obj(path, x, y).AddComponent<T>(); }
 
+	/// <summary>A screen: closed until it is opened.</summary>
+	T Screen<T>(string path) where T : Component { return Obj(path, 0, 0, false).AddComponent<T>(); }
+
 	/// <summary>A prefab: an object kept out of the scene, known to the builder by its path.</summary>
 	GameObject Prefab(string path)
 	{
@@ -172,13 +175,11 @@ public class Scenes
 		const string root = "UI Root (2D) Portrait";
 		var ui = Add<UIManager>(root);
 
-		var menu = Add<UIMenu>(root + "/Menu");
-		menu.gameObject.SetActive(false);
+		var menu = Screen<UIMenu>(root + "/Menu");
 		Button(root + "/Menu/Button Start", menu.gameObject, "OnPushStart");
 		Button(root + "/Menu/Button SNS", menu.gameObject, "OnPushSNS");
 
-		var sns = Add<UISNS>(root + "/SNS");
-		sns.gameObject.SetActive(false);
+		var sns = Screen<UISNS>(root + "/SNS");
 		Inspector.Set(sns, "m_ScaleObject", Obj(root + "/SNS/Panel"));
 		foreach (var name in new[] { "Twitter", "Line", "Facebook", "GooglePlus" }) {
 			Button(root + "/SNS/Panel/Button " + name, sns.gameObject, "OnPush" + name);
@@ -186,8 +187,7 @@ public class Scenes
 		}
 		Button(root + "/SNS/Panel/Button Close", sns.gameObject, "OnPushClose");
 
-		var register = Add<UIRegisterRanking>(root + "/Register Ranking");
-		register.gameObject.SetActive(false);
+		var register = Screen<UIRegisterRanking>(root + "/Register Ranking");
 		Inspector.Set(Add<UIInput>(root + "/Register Ranking/Input"), "label", Add<UILabel>(root + "/Register Ranking/Input/Label"));
 		Inspector.Set(register, "m_UIInput", Obj(root + "/Register Ranking/Input").GetComponent<UIInput>(),
 			"m_NameAlert", Obj(root + "/Register Ranking/Name Alert", 0, 0, false));
@@ -196,17 +196,14 @@ public class Scenes
 		Button(root + "/Register Ranking/Button Privacy Policy", register.gameObject, "OnPushPrivacyPlicy");
 		Button(root + "/Register Ranking/Name Alert/Button OK", register.gameObject, "OnPushNameAlertOKButton");
 
-		var privacy = Add<UIPrivacyPolicy>(root + "/Privacy Policy");
-		privacy.gameObject.SetActive(false);
+		var privacy = Screen<UIPrivacyPolicy>(root + "/Privacy Policy");
 		Inspector.Set(privacy, "m_URL", apiUrl + "privacy_policy", "m_CloseButton", Add<UIButtonMessage>(root + "/Privacy Policy/Button Close"));
 
-		var googlePlus = Add<UIGooglePlus>(root + "/Google Plus");
-		googlePlus.gameObject.SetActive(false);
+		var googlePlus = Screen<UIGooglePlus>(root + "/Google Plus");
 		Button(root + "/Google Plus/Button Share", googlePlus.gameObject, "OnPushShare");
 		Button(root + "/Google Plus/Button Close", googlePlus.gameObject, "OnPushClose");
 
-		var pause = Add<UIPauseMenu>(root + "/Pause Menu");
-		pause.gameObject.SetActive(false);
+		var pause = Screen<UIPauseMenu>(root + "/Pause Menu");
 		foreach (var name in new[] { "Resume", "Retry", "Title" }) Add<UIButtonMessage>(root + "/Pause Menu/Button " + name);
 
 		Inspector.Set(ui, "m_Menu", menu, "m_SNSMenu", sns, "m_RegisterRanking", register, "m_PrivacyPolicy", privacy,

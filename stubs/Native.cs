@@ -18,8 +18,8 @@ public static class Native
 
 	public static void ProcessKillCommit() { Print("ProcessKillCommit"); }
 	public static bool checkInstallPackage(string package) { Print("checkInstallPackage " + package); return installedPackages.Contains(package); }
-	public static int GetMarketType() { return market; }
-	public static bool IsConnectedNetwork() { return network; }
+	public static int GetMarketType() { Print("GetMarketType " + market); return market; }
+	public static bool IsConnectedNetwork() { Print("IsConnectedNetwork " + network); return network; }
 	public static void ShowMessage(string title, string message, string button) { Print("ShowMessage [" + title + "] " + message + " [" + button + "]"); }
 	public static void TrackPageView(string page) { Print("TrackPageView " + page); }
 	public static void SNSTrackPageView(string page) { Print("SNSTrackPageView " + page); }
@@ -27,7 +27,7 @@ public static class Native
 	{
 		Print("postFacebook link=" + link + " name=" + name + " description=" + description + " picture=" + picture);
 	}
-	public static bool isConnectedGooglePlus() { return signedInGooglePlus; }
+	public static bool isConnectedGooglePlus() { Print("isConnectedGooglePlus " + signedInGooglePlus); return signedInGooglePlus; }
 	public static void signInGooglePlus()
 	{
 		Print("signInGooglePlus");
