@@ -71,8 +71,15 @@ public class GunController : ObserverComponent<Gun>
 		}
 		this.waveGuns.Remove(dangoGun);
 		if(this.waveGuns.Count == 0){
-			this.StartWave();
+			this.StartCoroutine("CR_NextWave");
 		}
+	}
+
+	/// 銃の知らせ(StopWatchの時間切れ)が終わってから、次のフレームで次の波
+	System.Collections.IEnumerator CR_NextWave()
+	{
+		yield return null;
+		this.StartWave();
 	}
 
 	//-----------------------//
@@ -110,6 +117,7 @@ public class GunController : ObserverComponent<Gun>
 
 	void StopGuns()
 	{
+		this.StopCoroutine("CR_NextWave");
 		foreach(var gun in this.waveGuns)
 		{
 			gun.StopAutoShoot();

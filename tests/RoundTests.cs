@@ -21,7 +21,10 @@ public class RoundTests
 			Assert.Equal(100, play.Get<ScoreController>("Game/Score").Score);
 			Assert.NotNull(play.Find("Game/ScoreDisplay/offset/1"));
 
-			play.Do("wait 35");
+			Engine.Log.Clear();
+			play.Do("wait 10");
+			Assert.True(play.Printed("Rabbit left: toss") && play.Printed("Rabbit right: toss"));
+			play.Do("wait 25");
 			Assert.True(play.Printed("Sound: countdown"));
 			Assert.Equal("100", play.Get<UILabel>(UI + "/Result(Clone)/Panel Middle/Label Score").text);
 			Assert.Equal("C", play.Get<UILabel>(UI + "/Result(Clone)/Panel Rank/Label Rank").text);
