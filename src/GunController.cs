@@ -89,7 +89,7 @@ public class GunController : ObserverComponent<Gun>
 		if(this.randomPattern){
 			this.stageParam.SetIndex(Random.Range(0, this.stageParam.Count));
 		}
-		var spots = this.guns.Select(g => (Rabbit.Spot)System.Array.IndexOf(this.guns, g))
+		var spots = Enumerable.Range(0, this.guns.Length).Select(i => (Rabbit.Spot)i)
 			.Where(s => this.stageParam.Select(s) != null).ToArray();
 
 		if(this.kindBuffer != null){
