@@ -46,11 +46,10 @@ namespace UnityEngine
 	{
 		public bool enableEmission = true;
 		public bool isPlaying { get; private set; }
-		public int particleCount { get; private set; }
 		public void Play() { isPlaying = true; }
 		public void Stop() { isPlaying = false; }
-		public void Clear() { particleCount = 0; }
-		public void Emit(int count) { particleCount += count; }
+		public void Clear() {}
+		public void Emit(int count) {}
 	}
 
 	public class AnimationClip : Object
@@ -82,7 +81,6 @@ namespace UnityEngine
 		}
 		public AnimationState this[string name] { get { return states.FirstOrDefault(s => s.name == name); } }
 		public bool isPlaying { get { return states.Any(s => s.enabled); } }
-		public bool IsPlaying(string name) { var s = this[name]; return s != null && s.enabled; }
 
 		public bool Play() { return clip != null && Play(states.First(s => s.clip == clip).name); }
 		public bool Play(string name)
@@ -134,7 +132,6 @@ namespace UnityEngine
 	{
 		public bool enabled = true;
 		public Material sharedMaterial;
-		public Material material { get { return sharedMaterial; } set { sharedMaterial = value; } }
 	}
 
 	public class TextMesh : Component

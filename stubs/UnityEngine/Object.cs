@@ -117,7 +117,6 @@ namespace UnityEngine
 		{
 			Engine.SendMessage(this, methodName, value, options);
 		}
-		public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
 
 		public Collider collider { get { return GetComponent<Collider>(); } }
 		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
@@ -194,8 +193,6 @@ namespace UnityEngine
 
 		public void StopCoroutine(string methodName) { coroutines.RemoveAll(c => c.name == methodName); }
 		public void StopAllCoroutines() { coroutines.Clear(); }
-
-		public static void print(object message) { Debug.Log(message); }
 	}
 
 	public class Transform : Component
@@ -224,7 +221,6 @@ namespace UnityEngine
 
 		public int childCount { get { return children.Count; } }
 		public Transform GetChild(int index) { return children[index]; }
-		public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
 
 		public Vector3 position {
 			get { return m_Parent == null ? localPosition : m_Parent.TransformPoint(localPosition); }
@@ -237,13 +233,6 @@ namespace UnityEngine
 		public Vector3 eulerAngles {
 			get { return rotation.eulerAngles; }
 			set { rotation = Quaternion.Euler(value.x, value.y, value.z); }
-		}
-		public Vector3 localEulerAngles {
-			get { return localRotation.eulerAngles; }
-			set { localRotation = Quaternion.Euler(value.x, value.y, value.z); }
-		}
-		public Vector3 lossyScale {
-			get { return m_Parent == null ? localScale : Vector3.Scale(m_Parent.lossyScale, localScale); }
 		}
 
 		public Vector3 TransformPoint(Vector3 local)
@@ -277,7 +266,6 @@ namespace UnityEngine
 			}
 			return t;
 		}
-		public Transform Find(string path) { return FindChild(path); }
 	}
 
 	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }

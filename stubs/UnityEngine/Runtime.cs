@@ -15,18 +15,14 @@ namespace UnityEngine
 	{
 		public static float timeScale = 1f;
 		public static float deltaTime { get; private set; }
-		public static float time { get; private set; }
 		public static float realtimeSinceStartup { get; private set; }
-		public static int frameCount { get; private set; }
 
 		internal static void Advance()
 		{
 			deltaTime = Engine.FrameTime * timeScale;
-			time += deltaTime;
 			realtimeSinceStartup += Engine.FrameTime;
-			frameCount++;
 		}
-		internal static void Reset() { timeScale = 1f; deltaTime = 0; time = 0; }
+		internal static void Reset() { timeScale = 1f; deltaTime = 0; }
 	}
 
 	public static class Debug
@@ -68,7 +64,6 @@ namespace UnityEngine
 			}
 		}
 
-		public static bool HasKey(string key) { return Values.ContainsKey(key); }
 		public static string GetString(string key, string defaultValue = "") { return Values.TryGetValue(key, out var v) ? v : defaultValue; }
 		public static void SetString(string key, string value) { Values[key] = value; }
 		public static int GetInt(string key, int defaultValue = 0) { return Values.TryGetValue(key, out var v) && int.TryParse(v, out var i) ? i : defaultValue; }
@@ -91,14 +86,12 @@ namespace UnityEngine
 	public class WWW : IDisposable
 	{
 		static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
-		public readonly string url;
 		public byte[] bytes { get; private set; }
 		public string error { get; private set; }
 		public bool isDone { get; private set; }
 
 		public WWW(string url)
 		{
-			this.url = url;
 			try {
 				var response = client.GetAsync(url).Result;
 				bytes = response.Content.ReadAsByteArrayAsync().Result;
