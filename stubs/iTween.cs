@@ -8,8 +8,8 @@ using UnityEngine;
 
 public class iTween : MonoBehaviour
 {
-	public enum EaseType { linear, easeInCubic, easeOutCubic, easeInOutCubic, easeOutQuint, easeOutExpo }
-	public enum LoopType { none, loop, pingPong }
+	public enum EaseType { easeInCubic, easeOutCubic, easeInOutCubic, easeOutQuint, easeOutExpo }
+	public enum LoopType { none }
 
 	Hashtable args;
 	bool scale;
@@ -88,8 +88,7 @@ public class iTween : MonoBehaviour
 		case EaseType.easeOutCubic: return 1 - (1 - t) * (1 - t) * (1 - t);
 		case EaseType.easeInOutCubic: return t < 0.5f ? 4 * t * t * t : 1 - 4 * (1 - t) * (1 - t) * (1 - t);
 		case EaseType.easeOutQuint: return 1 - (float)System.Math.Pow(1 - t, 5);
-		case EaseType.easeOutExpo: return t >= 1 ? 1 : 1 - (float)System.Math.Pow(2, -10 * t);
-		default: return t;
+		default: return t >= 1 ? 1 : 1 - (float)System.Math.Pow(2, -10 * t); // easeOutExpo, the default
 		}
 	}
 }

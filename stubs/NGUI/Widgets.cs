@@ -57,7 +57,7 @@ public class UIInput : MonoBehaviour
 
 public class UIButtonMessage : MonoBehaviour
 {
-	public enum Trigger { OnClick, OnPress, OnRelease }
+	public enum Trigger { OnClick }
 	public GameObject target;
 	public string functionName;
 	public Trigger trigger = Trigger.OnClick;
@@ -72,7 +72,7 @@ public class UIButtonMessage : MonoBehaviour
 
 public class TweenScale : MonoBehaviour
 {
-	public enum Style { Once, Loop, PingPong }
+	public enum Style { Once, PingPong }
 	public Style style = Style.Once;
 	public float duration = 1f;
 	public Vector3 from = Vector3.one;
@@ -92,7 +92,6 @@ public class TweenScale : MonoBehaviour
 		factor += direction * Time.deltaTime / duration;
 		if (factor > 1f || factor < 0f) {
 			if (style == Style.PingPong) { direction = -direction; factor = Mathf.Clamp01(factor); }
-			else if (style == Style.Loop) factor = Mathf.Repeat(factor, 1f);
 			else { factor = Mathf.Clamp01(factor); direction = 0; enabled = false; }
 		}
 		transform.localScale = Vector3.Lerp(from, to, factor);

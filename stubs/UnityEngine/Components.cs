@@ -22,12 +22,7 @@ namespace UnityEngine
 		public Vector3 center;
 		public float radius = 0.5f;
 	}
-	public class CapsuleCollider : Collider
-	{
-		public Vector3 center;
-		public float radius = 0.5f;
-		public float height = 2f;
-	}
+	public class CapsuleCollider : Collider {}
 
 	public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
 

@@ -52,7 +52,6 @@ namespace UnityEngine
 		bool m_Active = true;
 		internal bool m_Prefab;
 
-		public GameObject() : this("New Game Object") {}
 		public GameObject(string name)
 		{
 			this.name = name;
