@@ -87,11 +87,20 @@ public class GameManager : MonoBehaviour
 
 	private void StartSpecialCount()
 	{
+		if (!isPlaying) return;
 		specialWatch.InitializeAsCountdown(Constants.activateSpecialEverySeconds, () => {
 			NotificationCenter.Emit(Notification.Type.activateSpecial);
-			StartSpecialCount();
+			StartCoroutine(RestartSpecialCount());
 		});
 		specialWatch.PushStart();
+	}
+
+
+	/// StopWatchの知らせ(その後で止まる)が終わってから、次のフレームで数え直す
+	private IEnumerator RestartSpecialCount()
+	{
+		yield return null;
+		StartSpecialCount();
 	}
 
 
@@ -109,6 +118,7 @@ public class GameManager : MonoBehaviour
 
 	private void ChangeStage(int step)
 	{
+		if (!isPlaying) return;
 		var next = (StageParamManager.Stage)System.Math.Max(0, System.Math.Min((int)stage + step, (int)StageParamManager.Stage.Hard));
 		if (next == stage) return;
 		stage = next;
@@ -229,6 +239,7 @@ public class GameManager : MonoBehaviour
 		stateLabel.Stop();
 		moonZone.OnFinish();
 		spitGun.DestroySpit();
+		iTween.Stop(spitGun.GetComponentInChildren<PositionProvider>().gameObject);
 		foreach (Spit spit in FindSceneObjectsOfType(typeof(Spit))) {
 			spit.Destroy();
 		}

@@ -1,5 +1,5 @@
 // What the tests share: one game server stand-in, a fresh scene and save file for each test, and
-// the lines the game printed.
+// the lines the game printed (a test whose run printed an engine `Error:` line fails).
 using System;
 using System.IO;
 using System.Linq;
@@ -14,14 +14,20 @@ public class Play : IDisposable
 	static readonly GameApiServer server = GameApiServer.Start();
 	public readonly Host Host = new Host(server);
 	public GameApiServer Server { get { return server; } }
+	readonly StringWriter output = new StringWriter();
 
 	public Play(string scene = "game")
 	{
+		Console.SetOut(output);
 		PlayerPrefs.FilePath = Path.Combine(Path.GetTempPath(), "dango-test-" + Guid.NewGuid() + ".json");
 		Host.Load(scene);
 	}
 
-	public void Dispose() { File.Delete(PlayerPrefs.FilePath); }
+	public void Dispose()
+	{
+		File.Delete(PlayerPrefs.FilePath);
+		Assert.DoesNotMatch("(?m)^Error:", output.ToString());
+	}
 
 	public void Do(params string[] commands) { foreach (var c in commands) Host.Run(c); }
 

@@ -125,7 +125,7 @@ public class RulesTests
 			Assert.True(timer.time < paused - 0.9f);
 			Assert.Null(play.Find(menu));
 
-			play.Do("click Game/HUD/Button Pause", "click " + menu + "/Button Retry", "wait 5");
+			play.Do("press 240 200", "drag 240 100", "lift", "wait 0.4", "click Game/HUD/Button Pause", "click " + menu + "/Button Retry", "wait 5");
 			Assert.Equal(1f, Time.timeScale);
 			Assert.InRange(timer.time, 25f, 29.5f);
 
@@ -134,6 +134,40 @@ public class RulesTests
 			Assert.Equal(ApplicationManager.STATE.MENU, App.State.CurrentStateNo);
 			Assert.NotNull(play.Find("UI Root (2D) Portrait/Menu"));
 			Assert.Empty(Object.FindSceneObjectsOfType(typeof(Dango)));
+		}
+	}
+
+	[Fact]
+	public void ASpecialComesEveryThirteenSecondsOfTheRound()
+	{
+		using (var play = new Play()) {
+			play.StartRound();
+			var timer = play.Get<StopWatch>("Game/HUD/Timer");
+			System.Func<float, int> specialsBy = elapsed => {
+				Engine.Run(timer.time - (Constants.gamingTime - elapsed));
+				return Engine.Log.Count(line => line.EndsWith("ready (toss_special)"));
+			};
+			Assert.Equal(0, specialsBy(12.5f));
+			Assert.Equal(1, specialsBy(25.5f));
+			Assert.Equal(2, specialsBy(Constants.gamingTime));
+		}
+	}
+
+	[Fact]
+	public void AfterTimeUpNoRabbitThrowsAgainAndTheResultWaitsForTheValidSpitInFlight()
+	{
+		const string result = "UI Root (2D) Portrait/Result(Clone)";
+		using (var play = new Play()) {
+			play.StartRound();
+			play.Do("press 240 200", "drag 240 100", "lift", "wait 1", "hit 2");
+			play.Do("wait " + (play.Get<StopWatch>("Game/HUD/Timer").time + 0.1f));
+			Engine.Log.Clear();
+			play.Do("wait 5");
+			Assert.Null(play.Find(result));
+
+			play.Do("enter", "enter", "wait 5");
+			Assert.False(play.Printed("Rabbit") || play.Printed("Stage"));
+			Assert.NotNull(play.Find(result));
 		}
 	}
 }
