@@ -72,7 +72,8 @@ public class Scenes
 		var manager = Add<GameManager>("Game/GameManager");
 		var score = Add<ScoreController>("Game/Score");
 		Inspector.Set(controller, "manager", manager, "scoreController", score.gameObject, "m_SoundList", sounds,
-			"m_RankingMode", new GameControllerBase.RankingModeInfo(), "m_RecommendApplication_URL", apiUrl + "recommend");
+			"m_RankingMode", new GameControllerBase.RankingModeInfo(), "m_RecommendApplication_URL", apiUrl + "recommend",
+			"m_FacebookInfo", new GameControllerBase.FacebookInfo { PictureURL = apiUrl + "icons/facebook.png" });
 
 		var flash = Add<FlashController>("Game/Flash");
 		Inspector.Set(flash, "sparkle", Add<ParticleSystem>("Game/Flash/Sparkle"), "parfectSparkle", Add<ParticleSystem>("Game/Flash/Perfect Sparkle"),

@@ -19,8 +19,6 @@ public class UIManager : MonoBehaviour
     [SerializeField]
     private GameObject m_Fade;
 
-    private float m_FadeAlpha = 0.0f;
-
     //------------------------------------------------------------
     public string GetGameMessage(Message.Game_msg msg)
     {
@@ -38,7 +36,6 @@ public class UIManager : MonoBehaviour
     //------------------------------------------------------------
     public void DispFade(float alpha)
     {
-        m_FadeAlpha = alpha;
         NGUITools.SetActive(m_Fade, alpha > 0.0f);
     }
 
@@ -112,9 +109,5 @@ public class UIManager : MonoBehaviour
 
     public UIPauseMenu PauseMenu {
         get { return m_PauseMenu; }
-    }
-
-    public float FadeAlpha {
-        get { return m_FadeAlpha; }
     }
 }

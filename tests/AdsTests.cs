@@ -22,13 +22,16 @@ public class AdsTests
 	}
 
 	[Fact]
-	public void TheAdsHideWhenTheRequestFails()
+	public void WithNoNetworkTheAdsHideAndNoRankingIsReceived()
 	{
 		using (var play = new Play()) {
-			Property.ApiUrl = "http://127.0.0.1:1/";
-			play.Do("click UI Root (2D) Portrait/Menu/Button Start", "wait 40");
+			SaveData.SystemSaveData.UserName = "Player1";
+			int received = play.Server.RankingRequests.Count;
+			play.Do("device network off", "click UI Root (2D) Portrait/Menu/Button Start", "wait 40");
 			Assert.NotNull(play.Find("UI Root (2D) Portrait/Result(Clone)"));
 			Assert.Null(play.Find(Ads));
+			Assert.True(play.Printed("Ranking : "));
+			Assert.Equal(received, play.Server.RankingRequests.Count);
 		}
 	}
 }

@@ -3,6 +3,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using GameApi;
 using UnityEngine;
 using Xunit;
@@ -36,6 +37,12 @@ public class Play : IDisposable
 	public GameObject Find(string path) { return GameObject.Find(path); }
 	public T Get<T>(string path) { return Find(path).GetComponent<T>(); }
 	public bool Printed(string text) { return Engine.Log.Any(line => line.Contains(text)); }
+
+	/// <summary>A private field of a component, as the engine's inspector shows it.</summary>
+	public static object Field(object target, string name)
+	{
+		return target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
+	}
 
 	/// <summary>A spit from the round's prefab, with dango of these kinds stuck through its tip.</summary>
 	public static Spit Spit(int required, params Dango.Kind[] kinds)

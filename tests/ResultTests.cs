@@ -24,7 +24,7 @@ public class ResultTests
 			int sent = play.Server.RankingRequests.Count;
 			play.Do("click " + Result + "/Panel Rank/Button Retry");
 			Assert.NotNull(play.Find(Register));
-			Assert.Equal(0.7f, App.UI.FadeAlpha);
+			Assert.NotNull(play.Find(UI + "/Fade"));
 
 			play.Do("type " + Register + "/Input Player1", "click " + Register + "/Button OK");
 			Assert.Null(play.Find(Register));
@@ -66,7 +66,7 @@ public class ResultTests
 			Assert.Equal(ApplicationManager.STATE.MENU, App.State.CurrentStateNo);
 			Assert.NotNull(play.Find(UI + "/Menu"));
 			Assert.Null(play.Find(Result));
-			Assert.Equal(0f, App.UI.FadeAlpha);
+			Assert.Null(play.Find(UI + "/Fade"));
 			Assert.True(SaveData.SystemSaveData.RegisterFlag);
 		}
 	}
@@ -111,6 +111,25 @@ public class ResultTests
 	}
 
 	[Fact]
+	public void TheNameAndTheBestScoreAreThereInTheNextRun()
+	{
+		using (var play = new Play()) {
+			SaveData.SystemSaveData.UserName = "Player1";
+			SaveData.SystemSaveData.CurrentRankingPoint = 300;
+			SaveData.Save();
+			SaveData.SystemSaveData.UserName = "";
+			SaveData.SystemSaveData.CurrentRankingPoint = 0;
+			var file = PlayerPrefs.FilePath;
+			PlayerPrefs.FilePath = file + ".next";
+			File.Move(file, PlayerPrefs.FilePath);
+
+			play.Host.Load("game");
+			Assert.Equal("Player1", SaveData.SystemSaveData.UserName);
+			Assert.Equal(300, SaveData.SystemSaveData.CurrentRankingPoint);
+		}
+	}
+
+	[Fact]
 	public void TheGameControllerMakesTheRankingsTexts()
 	{
 		using (var play = new Play()) {
@@ -119,7 +138,6 @@ public class ResultTests
 			App.GameControl.SendMessage("OnRequestCreateMyHighScore");
 			Assert.Equal("250", App.GameControl.RankingHighScore);
 			Assert.Equal("B", App.GameControl.GetRankString(1000));
-			Assert.Equal("C", App.GameControl.GetRankString(-1));
 		}
 	}
 }

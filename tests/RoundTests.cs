@@ -68,18 +68,18 @@ public class RoundTests
 
 			zone.onEnterPerfectSpit();
 			zone.onEnterPerfectSpit();
-			Assert.Equal(StageParamManager.Stage.Hard, Inspector.Get(manager, "stage"));
-			Assert.Equal(0.6f, Inspector.Get(flash, "flashThreshold"));
+			Assert.Equal(StageParamManager.Stage.Hard, Play.Field(manager, "stage"));
+			Assert.Equal(0.6f, Play.Field(flash, "flashThreshold"));
 			Assert.False(buffer.IsActivatedSpecial);
 			zone.onEnterPerfectSpit();
 			Assert.True(buffer.IsActivatedSpecial);
 
 			zone.onEnterEmptySpit();
-			Assert.Equal(StageParamManager.Stage.Normal, Inspector.Get(manager, "stage"));
+			Assert.Equal(StageParamManager.Stage.Normal, Play.Field(manager, "stage"));
 			zone.onEnterNormalSpit();
 			zone.onEnterPerfectSpit();
 			zone.onEnterPerfectSpit();
-			Assert.Equal(StageParamManager.Stage.Hard, Inspector.Get(manager, "stage"));
+			Assert.Equal(StageParamManager.Stage.Hard, Play.Field(manager, "stage"));
 		}
 	}
 

@@ -94,4 +94,17 @@ public class SceneTests
 			Assert.True(play.Printed("Equipment Weapon: Sword") || play.Printed("Equipment Shield: Shield"));
 		}
 	}
+
+	[Fact]
+	public void AnItemOfAnotherSlotIsHandedBackAndNothingIsAttached()
+	{
+		using (var play = new Play("inventory")) {
+			play.Do("set UI/Weapon Slot UIEquipmentSlot slot Shield", "click UI/Weapon Slot");
+			Assert.Null(play.Find("Character/Left Hand/Shield(Clone)"));
+			play.Do("set UI/Weapon Slot UIEquipmentSlot slot Weapon", "click UI/Weapon Slot");
+			Assert.True(play.Printed("Weapon Slot: Sword, held: Shield"));
+			Assert.NotNull(play.Find("Character/Right Hand/Sword(Clone)"));
+			Assert.Null(play.Find("Character/Right Hand/Shield(Clone)"));
+		}
+	}
 }

@@ -25,7 +25,7 @@ public class SnsTests
 
 			play.Do("click " + SNS + "/Panel/Button Facebook");
 			Assert.True(play.Printed("Native: postFacebook link=" + Msg(Message.Game_msg.ANDROID_URL) + " name=" + Msg(Message.Game_msg.GAME_TITLE)
-				+ " description=" + Msg(Message.Game_msg.COMMON_SNS_MSG) + " picture="));
+				+ " description=" + Msg(Message.Game_msg.COMMON_SNS_MSG) + " picture=" + Property.ApiUrl + "icons/facebook.png"));
 
 			play.Do("click " + SNS + "/Panel/Button Close", "wait 0.5");
 			Assert.Null(play.Find(SNS));

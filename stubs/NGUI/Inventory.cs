@@ -9,7 +9,7 @@ using UnityEngine;
 [Serializable]
 public class InvBaseItem
 {
-	public enum Slot { None, Weapon, Shield, Body, Boots }
+	public enum Slot { None, Weapon, Shield }
 	public int id;
 	public string name;
 	public Slot slot;
@@ -23,14 +23,9 @@ public class InvGameItem
 	public enum Quality { Broken, Cursed, Damaged, Worn, Sturdy, Polished, Improved, Crafted, Superior, Enchanted, Epic, Legendary }
 	public Quality quality = Quality.Sturdy;
 	public int itemLevel = 1;
-	public readonly int baseItemID;
 	public readonly InvBaseItem baseItem;
 
-	public InvGameItem(int id, InvBaseItem baseItem)
-	{
-		this.baseItemID = id;
-		this.baseItem = baseItem;
-	}
+	public InvGameItem(int id, InvBaseItem baseItem) { this.baseItem = baseItem; }
 }
 
 public class InvDatabase : MonoBehaviour
@@ -51,9 +46,11 @@ public class InvEquipment : MonoBehaviour
 
 	public InvGameItem Equip(InvGameItem item) { return Replace(item.baseItem.slot, item); }
 
-	/// <summary>Puts the item in the slot, attaches its prefab at the slot's point, and hands back the one that was there.</summary>
+	/// <summary>Puts the item in the slot, attaches its prefab at the slot's point, and hands back the one that was there.
+	/// An item of another slot (or any item for the slot None) is handed back unchanged, and nothing is stored.</summary>
 	public InvGameItem Replace(InvBaseItem.Slot slot, InvGameItem item)
 	{
+		if (slot == InvBaseItem.Slot.None || (item != null && item.baseItem.slot != slot)) return item;
 		var previous = GetItem(slot);
 		equipped[slot] = item;
 		foreach (var point in GetComponentsInChildren<InvAttachmentPoint>().Where(p => p.slot == slot))

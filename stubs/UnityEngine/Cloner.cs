@@ -12,9 +12,8 @@ namespace UnityEngine
 	{
 		internal static Object Instantiate(Object original, Vector3? position, Quaternion? rotation)
 		{
-			var source = original is Component c ? c.gameObject : (GameObject)original;
+			var source = (GameObject)original;
 			var map = new Dictionary<Object, Object>();
-			bool wasLoading = Engine.loading;
 			Engine.loading = true;
 			var copy = CopyTree(source, null, map);
 			foreach (var pair in map.ToArray())
@@ -22,9 +21,9 @@ namespace UnityEngine
 			copy.name = source.name + "(Clone)";
 			if (position.HasValue) copy.transform.localPosition = position.Value;
 			if (rotation.HasValue) copy.transform.localRotation = rotation.Value;
-			Engine.loading = wasLoading;
-			if (!wasLoading) Engine.AwakeTree(copy);
-			return map[original];
+			Engine.loading = false;
+			Engine.AwakeTree(copy);
+			return copy;
 		}
 
 		static GameObject CopyTree(GameObject source, Transform parent, Dictionary<Object, Object> map)
@@ -59,27 +58,10 @@ namespace UnityEngine
 				&& !f.IsInitOnly && !typeof(Delegate).IsAssignableFrom(f.FieldType) && !typeof(IDictionary).IsAssignableFrom(f.FieldType);
 		}
 
+		/// <summary>A reference into the copied tree points at the copy; other values are kept.</summary>
 		static object CopyValue(object value, Dictionary<Object, Object> map)
 		{
-			switch (value) {
-			case null: return null;
-			case Object o: return map.TryGetValue(o, out var mapped) ? mapped : o;
-			case Array array:
-				var newArray = Array.CreateInstance(array.GetType().GetElementType(), array.Length);
-				for (int i = 0; i < array.Length; i++) newArray.SetValue(CopyValue(array.GetValue(i), map), i);
-				return newArray;
-			case IList list when value.GetType().IsGenericType:
-				var newList = (IList)Activator.CreateInstance(value.GetType());
-				foreach (var item in list) newList.Add(CopyValue(item, map));
-				return newList;
-			}
-			var type = value.GetType();
-			if (type.IsClass && type != typeof(string) && type.IsSerializable) {
-				var copy = Activator.CreateInstance(type, true);
-				CopyFields(value, copy, type, map);
-				return copy;
-			}
-			return value;
+			return value is Object o && map.TryGetValue(o, out var mapped) ? mapped : value;
 		}
 	}
 }

@@ -24,16 +24,13 @@ namespace UnityEngine
 	}
 	public class CapsuleCollider : Collider {}
 
-	public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
+	public enum ForceMode { Impulse }
 
 	public class Rigidbody : Component
 	{
-		public float mass = 1f;
 		public Vector3 velocity;
-		public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
-		{
-			velocity += mode == ForceMode.Impulse ? force / mass : force * Time.deltaTime / mass;
-		}
+		/// <summary>An impulse on a body of unit mass.</summary>
+		public void AddForce(Vector3 force, ForceMode mode) { velocity += force; }
 		public void Sleep() { velocity = Vector3.zero; }
 	}
 
@@ -77,7 +74,6 @@ namespace UnityEngine
 		public AnimationState this[string name] { get { return states.FirstOrDefault(s => s.name == name); } }
 		public bool isPlaying { get { return states.Any(s => s.enabled); } }
 
-		public bool Play() { return clip != null && Play(states.First(s => s.clip == clip).name); }
 		public bool Play(string name)
 		{
 			var state = this[name];
@@ -156,7 +152,7 @@ namespace UnityEngine
 		public static bool Button(Rect position, string text) { return false; }
 	}
 
-	public enum SystemLanguage { English, Japanese }
+	public enum SystemLanguage { English }
 
 	[AttributeUsage(AttributeTargets.Field)]
 	public class SerializeField : Attribute {}

@@ -146,7 +146,6 @@ namespace UnityEngine
 		internal readonly string name;
 		readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
 		float wait;
-		WWW www;
 
 		internal Coroutine(string name, IEnumerator routine)
 		{
@@ -158,8 +157,6 @@ namespace UnityEngine
 		internal bool Advance()
 		{
 			if (wait > 0) { wait -= Time.deltaTime; if (wait > 0) return true; }
-			if (www != null && !www.isDone) return true;
-			www = null;
 			while (stack.Count > 0) {
 				var top = stack.Peek();
 				bool more;
@@ -168,7 +165,6 @@ namespace UnityEngine
 				if (!more) { stack.Pop(); continue; }
 				switch (top.Current) {
 				case WaitForSeconds w: wait = w.seconds; return true;
-				case WWW request: www = request; return true;
 				case IEnumerator nested: stack.Push(nested); continue;
 				default: return true;
 				}

@@ -150,9 +150,7 @@ namespace UnityEngine
 		public Transform transform { get { return gameObject.transform; } }
 		public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
 
-		public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
 		public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
-		public T[] GetComponents<T>() { return gameObject.GetComponents<T>(); }
 		public T GetComponentInChildren<T>() { return gameObject.GetComponentInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>() { return gameObject.GetComponentsInChildren<T>(); }
 		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
@@ -180,7 +178,6 @@ namespace UnityEngine
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return StartCoroutine(null, routine); }
 		public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, Engine.Call(this, methodName, null, false) as IEnumerator); }
-		public Coroutine StartCoroutine(string methodName, object value) { return StartCoroutine(methodName, Engine.Call(this, methodName, value, true) as IEnumerator); }
 
 		Coroutine StartCoroutine(string methodName, IEnumerator routine)
 		{

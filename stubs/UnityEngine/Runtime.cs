@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine's runtime services: Time, Debug, Application, PlayerPrefs (kept in
-// one file), Resources (prefabs the host registers), WWW (a real HTTP GET), Texture2D, Camera, Screen
-// and Input (set by the host).
+// one file), Resources (prefabs the host registers), WWW (a real HTTP GET, done when made; an error
+// while Native.network is off), Texture2D, Camera, Screen and Input (set by the host).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -88,11 +88,12 @@ namespace UnityEngine
 		static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
 		public byte[] bytes { get; private set; }
 		public string error { get; private set; }
-		public bool isDone { get; private set; }
 
+		/// <summary>A phone with no network (Native.network false) answers every request with an error.</summary>
 		public WWW(string url)
 		{
 			try {
+				if (!Native.network) throw new HttpRequestException("No network connection");
 				var response = client.GetAsync(url).Result;
 				bytes = response.Content.ReadAsByteArrayAsync().Result;
 				if (!response.IsSuccessStatusCode) error = (int)response.StatusCode + " " + response.ReasonPhrase;
@@ -100,7 +101,6 @@ namespace UnityEngine
 			catch (Exception e) {
 				error = e.GetBaseException().Message;
 			}
-			isDone = true;
 		}
 
 		public string text { get { return bytes == null ? string.Empty : Encoding.UTF8.GetString(bytes); } }
