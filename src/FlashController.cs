@@ -41,7 +41,7 @@ public class FlashController : MonoBehaviour
 	public void Sparkle(Vector3 pos, int count)
 	{
 		this.sparkle.transform.position = pos.MergeZ(-1f);
-		this.sparkle.Emit(1);
+		this.sparkle.Emit(count);
 		this.sparkle.Play();
 	}
 

@@ -43,7 +43,7 @@ public class UIResultAds : MonoBehaviour
             m_requested = true;
             IDictionary jsonData = (IDictionary)Json.Deserialize(www.text);
 
-            if (jsonData["ads"] != null)
+            if (jsonData != null && jsonData["ads"] != null)
             {
                 int i = 0;
                 IList ads = (IList)jsonData["ads"];
@@ -62,6 +62,7 @@ public class UIResultAds : MonoBehaviour
         {
             gameObject.SetActive(false);
         }
+        www.Dispose();
     }
 
     IEnumerator requestImage(string iconurl, string title, int index, bool isNew)
@@ -74,7 +75,10 @@ public class UIResultAds : MonoBehaviour
         if (tex != null)
         {
             if (tex.width == 8 && tex.height == 8)
+            {
+                www.Dispose();
 				yield break;
+            }
 
             GameObject button = Instantiate(m_LinkButtonPrefab) as GameObject;
             Transform trans = button.transform;
