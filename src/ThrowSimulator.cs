@@ -84,7 +84,7 @@ public class ThrowSimulator : MonoBehaviour {
 		Color toColor = this.toColors[0];
 
 		var force = param.CalcForce(origin);
-		string name = spot.ToString().ToString();
+		string name = spot.ToString();
 		if(!this.pointers.ContainsKey(name)){
 			this.pointers.Add(name, new List<GameObject>());	
 		}
@@ -96,9 +96,9 @@ public class ThrowSimulator : MonoBehaviour {
 			pointer.collider.enabled = false;
 			
 			pointer.renderer.sharedMaterial = new Material(pointer.renderer.sharedMaterial);
-			pointer.renderer.sharedMaterial.color = Color.Lerp(this.fromColor, toColor, (float)i / (float)this.max);
+			pointer.renderer.sharedMaterial.color = Color.Lerp(this.fromColor, toColor, (float)i / this.max);
 			
-			pointer.transform.position = MyUtil.Physics.CalcThrowUpPosition(origin, force, (float)(i * step));
+			pointer.transform.position = MyUtil.Physics.CalcThrowUpPosition(origin, force, i * step);
 			
 			this.pointers[name].Add(pointer);
 		}

@@ -50,7 +50,7 @@ public class UIResultClear : UIRetryMenuBase
         Transform child_obj = parent_obj.FindChild("Panel Rank");
         if (child_obj != null)
         {
-            m_PanelRank = child_obj.gameObject.gameObject;
+            m_PanelRank = child_obj.gameObject;
             if (m_PanelRank != null)
             {
                 //ランク
