@@ -144,7 +144,7 @@ public class Gun : ObservableComponent<Gun>
 				yield return null;
 			}
 			
-			this.OnBeforeShootImpl(queue.Count == 0 ? true : false);
+			this.OnBeforeShootImpl(queue.Count == 0);
 			
 			t = 0;
 			delay = this.GetThrowDelayForAnimation();

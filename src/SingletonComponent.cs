@@ -17,8 +17,7 @@ public class SingletonComponent<T> : MonoBehaviour where T : Component {
 			}
 			else{
 				var dataManager = new GameObject(typeof(T).ToString());
-				var d = dataManager.AddComponent<T>();
-				instance = d;
+				instance = dataManager.AddComponent<T>();
 				return instance;
 			}
 		}

@@ -78,8 +78,7 @@ public class Spit : MonoBehaviour, MIObserver<Dango>
 
 	public Dango[] CloneDangos()
 	{
-		var clone = dangoList.ToArray();
-		return clone;
+		return dangoList.ToArray();
 	}
 
 
