@@ -114,12 +114,12 @@ public class StateLabelController : MonoBehaviour
 	}
 
 	
-	private void Enable(AnimationWrapper wrap, bool enbale, bool stop = false)
+	private void Enable(AnimationWrapper wrap, bool enable, bool stop = false)
 	{
 		if(stop) {
 			wrap.Stop();
 		}
-		Sprite(wrap).enabled = enbale;
+		Sprite(wrap).enabled = enable;
 	}
 
 	private exSprite Sprite(AnimationWrapper wrap)
