@@ -38,7 +38,6 @@ public class iTween : MonoBehaviour
 		var end = start;
 		if (args.Contains("x")) end.x = System.Convert.ToSingle(args["x"]);
 		if (args.Contains("y")) end.y = System.Convert.ToSingle(args["y"]);
-		if (args.Contains("z")) end.z = System.Convert.ToSingle(args["z"]);
 		Launch(target, args, true, new[] { start, end });
 	}
 

@@ -118,7 +118,7 @@ namespace UnityEngine
 		/// <summary>Stand-in API: a seed makes the throws and lotteries repeat.</summary>
 		public static int seed { set { random = new System.Random(value); } }
 		public static float value { get { return (float)random.NextDouble(); } }
-		/// <summary>A float between min and max, both included, in either order.</summary>
+		/// <summary>A float between min and max, in either order.</summary>
 		public static float Range(float min, float max) { return min + (max - min) * value; }
 		/// <summary>An int from min up to max, max excluded.</summary>
 		public static int Range(int min, int max) { return max <= min ? min : random.Next(min, max); }
